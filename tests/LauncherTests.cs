@@ -134,4 +134,23 @@ public class LauncherTests : IDisposable
         Assert.Equal("1.0", launcher.Launcher_Version.text);
         Assert.False(launcher.Button_Games.enabled);
     }
+
+    [Fact]
+    public void NewLauncherInstallsItself()
+    {
+        Save("2.0", true);
+        Directory.CreateDirectory(RizzMaker + "/RMLauncher");
+        File.WriteAllText(RizzMaker + "/RMLauncher/old.txt", "old");
+        Directory.CreateDirectory(RizzMaker + "/temp/RizzMaker-Test/RMLauncher_Data");
+        File.Copy(NewLauncher, RizzMaker + "/temp/RizzMaker-Test/RMLauncher.exe");
+        File.WriteAllText(RizzMaker + "/temp/RizzMaker-Test/RMLauncher_Data/data.txt", "new");
+
+        UnityPlayer.Load(Missing, Missing, "1.0");
+
+        Assert.False(SaveSystem.LoadPlayer().New_Launcher);
+        Assert.True(File.Exists(RizzMaker + "/RMLauncher/RMLauncher.exe"));
+        Assert.Equal("new", File.ReadAllText(RizzMaker + "/RMLauncher/RMLauncher_Data/data.txt"));
+        Assert.False(File.Exists(RizzMaker + "/RMLauncher/old.txt"));
+        Assert.True(quit);
+    }
 }

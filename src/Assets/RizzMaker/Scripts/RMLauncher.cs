@@ -36,9 +36,17 @@ public class RMLauncher : MonoBehaviour {
             _player.New_Launcher = false;
             _player.SavePlayer();
             
-            File.Delete("C:/Program Files/RizzMaker/RMLauncher");
+            if (Directory.Exists("C:/Program Files/RizzMaker/RMLauncher"))
+            {
+                Directory.Delete("C:/Program Files/RizzMaker/RMLauncher", true);
+            }
             
-            File.Copy("C:/Program Files/RizzMaker/temp/RizzMaker-Test/", "C:/Program Files/RizzMaker/RMLauncher");
+            foreach (string file in Directory.GetFiles("C:/Program Files/RizzMaker/temp/RizzMaker-Test/", "*", SearchOption.AllDirectories))
+            {
+                string copy = file.Replace("temp/RizzMaker-Test/", "RMLauncher/");
+                Directory.CreateDirectory(Path.GetDirectoryName(copy));
+                File.Copy(file, copy);
+            }
             var n = new Process();
             n.StartInfo.UseShellExecute = true;
             n.StartInfo.Verb = "runas";
