@@ -73,11 +73,11 @@ public class RMLauncher : MonoBehaviour {
 
     private IEnumerator DownloadLauncherVersion()
     {        
-        UnityWebRequest url = new UnityWebRequest(Download_Launch_Version, UnityWebRequest.kHttpVerbGET);
-        url.downloadHandler = new DownloadHandlerFile(Application.dataPath + "/LauncherVersion.zip");
-        yield return url.SendWebRequest();
+        UnityWebRequest request = new UnityWebRequest(Download_Launch_Version, UnityWebRequest.kHttpVerbGET);
+        request.downloadHandler = new DownloadHandlerFile(Application.dataPath + "/LauncherVersion.zip");
+        yield return request.SendWebRequest();
 
-        if(url.result == UnityWebRequest.Result.Success)
+        if(request.result == UnityWebRequest.Result.Success)
         {
             ZipFile.ExtractToDirectory(Application.dataPath+"/LauncherVersion.zip", Application.dataPath);
             string inputFilePath = Application.dataPath +"/RizzMaker-main/LauncherVersion.txt";
@@ -126,11 +126,11 @@ public class RMLauncher : MonoBehaviour {
            Directory.CreateDirectory("C:/Program Files/RizzMaker/temp");            
         }
 
-        UnityWebRequest url = new UnityWebRequest(Download_new_Launcher, UnityWebRequest.kHttpVerbGET);
-        url.downloadHandler = new DownloadHandlerFile("C:/Program Files/RizzMaker/temp/Launcher.zip");
-        yield return url.SendWebRequest();        
+        UnityWebRequest request = new UnityWebRequest(Download_new_Launcher, UnityWebRequest.kHttpVerbGET);
+        request.downloadHandler = new DownloadHandlerFile("C:/Program Files/RizzMaker/temp/Launcher.zip");
+        yield return request.SendWebRequest();        
 
-        if(url.result == UnityWebRequest.Result.Success)
+        if(request.result == UnityWebRequest.Result.Success)
         {
             ZipFile.ExtractToDirectory("C:/Program Files/RizzMaker/temp/Launcher.zip", "C:/Program Files/RizzMaker/temp");
             _player.New_Launcher = true;
