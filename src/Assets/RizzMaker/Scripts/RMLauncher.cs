@@ -16,7 +16,7 @@ public class RMLauncher : MonoBehaviour {
     [Header("Launcher")]
     public string Download_Launch_Version;
     public Text Launcher_Version;
-    private string inp_ln;
+    private string _latestVersion;
     public string Download_new_Launcher;
 
     private void Start()
@@ -91,7 +91,7 @@ public class RMLauncher : MonoBehaviour {
 
         while(!n.EndOfStream)
         {
-            inp_ln = n.ReadLine();
+            _latestVersion = n.ReadLine();
         }
 
         n.Close();
@@ -100,14 +100,14 @@ public class RMLauncher : MonoBehaviour {
 
         Button_Games.enabled = true;
 
-        if (_player.Version_Launcher != inp_ln)
+        if (_player.Version_Launcher != _latestVersion)
         {
             StartCoroutine(DownloadNewLauncherVersion());
         }
         
         else
         {
-            _player.Version_Launcher = inp_ln;
+            _player.Version_Launcher = _latestVersion;
             Launcher_Version.text = _player.Version_Launcher;
         }                
     }
@@ -134,7 +134,7 @@ public class RMLauncher : MonoBehaviour {
         {
             ZipFile.ExtractToDirectory("C:/Program Files/RizzMaker/temp/Launcher.zip", "C:/Program Files/RizzMaker/temp");
             _player.New_Launcher = true;
-            _player.Version_Launcher = inp_ln;
+            _player.Version_Launcher = _latestVersion;
             _player.SavePlayer();
             var n = new Process();
             n.StartInfo.UseShellExecute = true;
